@@ -19,6 +19,8 @@ namespace StartUpdater
 
                     Thread.Sleep(3000);
 
+                    File.OpenRead(args[0]).Close();
+
                     if (File.Exists(START_PATH))
                     {
                         File.Delete(START_PATH);
